@@ -54,7 +54,7 @@ public class GameManager : MonoBehaviour
 
         // A win is checked after the failure checks, so the last correct tap still counts as a
         // victory; it sets victory before ShowMenu reads it.
-        if (activeProps == 0)
+        if (activeProps == 0 && !EndLevel)
         {
             Victory();
         }

@@ -35,16 +35,21 @@ public class GameTests
         Assert.False(Manager.nextButton.activeSelf);
     }
 
-    [Fact]
-    public void ClearingEveryPropWinsAndSavesTheNextLevel()
+    static void ClearProps()
     {
-        Program.Open(2);
         foreach (GameObject prop in Props())
         {
             TapTool((Tool.ToolType)prop.GetComponent<Prop>().Tipo);
             Tap(prop);
             Assert.False(prop.activeSelf);
         }
+    }
+
+    [Fact]
+    public void ClearingEveryPropWinsAndSavesTheNextLevel()
+    {
+        Program.Open(2);
+        ClearProps();
         Assert.Equal("You won!", MenuText());
         Assert.Equal(3, PlayerPrefs.GetInt("LevelReached"));
     }
@@ -55,6 +60,8 @@ public class GameTests
         Program.Open(2);
         TapTool(Tool.ToolType.Hammer);
         Tap(Props().First(p => p.GetComponent<Prop>().Tipo == Prop.PropType.Food));
+        Assert.Equal("Level failed", MenuText());
+        ClearProps();
         Assert.Equal("Level failed", MenuText());
     }
 
