@@ -77,8 +77,8 @@ public class GameManager : MonoBehaviour
         Debug.Log("Victory!");
         EndLevel = true;
         victory = true;
-        // Saves the next build index, which Loading opens when it is 2 or more.
-        PlayerPrefs.SetInt("LevelReached", SceneManager.GetActiveScene().buildIndex + 1);
+        // Saves the next build index, 0 past the last scene; Loading opens it when it is 2 or more.
+        PlayerPrefs.SetInt("LevelReached", (SceneManager.GetActiveScene().buildIndex + 1) % SceneManager.sceneCountInBuildSettings);
 
         ShowMenu();
     }

@@ -45,13 +45,15 @@ public class GameTests
         }
     }
 
-    [Fact]
-    public void ClearingEveryPropWinsAndSavesTheNextLevel()
+    [Theory]
+    [InlineData(2, 3)]
+    [InlineData(3, 0)]
+    public void ClearingEveryPropWinsAndSavesTheNextLevel(int level, int next)
     {
-        Program.Open(2);
+        Program.Open(level);
         ClearProps();
         Assert.Equal("You won!", MenuText());
-        Assert.Equal(3, PlayerPrefs.GetInt("LevelReached"));
+        Assert.Equal(next, PlayerPrefs.GetInt("LevelReached"));
     }
 
     [Fact]

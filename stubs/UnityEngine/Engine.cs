@@ -74,7 +74,7 @@ public static class Screen
     public static int height => 1920;
 }
 
-public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+public enum TouchPhase { Began, Moved }
 
 public struct Touch
 {

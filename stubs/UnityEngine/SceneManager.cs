@@ -18,6 +18,7 @@ public static class SceneManager
     static Scene active;
     static int pending = -1;
 
+    public static int sceneCountInBuildSettings => buildSettings.Count;
     public static Scene GetActiveScene() => active;
     public static void LoadScene(int buildIndex) => Load(buildIndex, buildIndex);
     public static void LoadScene(string sceneName) => Load(buildSettings.FindIndex(s => s.name == sceneName), sceneName);
