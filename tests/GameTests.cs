@@ -23,6 +23,16 @@ public class GameTests
         Tap(GameObject.FindGameObjectsWithTag("Tool").First(t => t.GetComponent<Tool>().Tipo == type));
     }
 
+    static void ClearProps()
+    {
+        foreach (GameObject prop in Props())
+        {
+            TapTool((Tool.ToolType)prop.GetComponent<Prop>().Tipo);
+            Tap(prop);
+            Assert.False(prop.activeSelf);
+        }
+    }
+
     [Fact]
     public void LevelTimerCountsDownThenFails()
     {
@@ -33,16 +43,6 @@ public class GameTests
         Assert.True(Manager.menu.activeSelf);
         Assert.Equal("Level failed", MenuText());
         Assert.False(Manager.nextButton.activeSelf);
-    }
-
-    static void ClearProps()
-    {
-        foreach (GameObject prop in Props())
-        {
-            TapTool((Tool.ToolType)prop.GetComponent<Prop>().Tipo);
-            Tap(prop);
-            Assert.False(prop.activeSelf);
-        }
     }
 
     [Theory]
