@@ -52,8 +52,8 @@ public class GameManager : MonoBehaviour
             GameOver();
         }
 
-        // A win is checked after the failure checks, so the last correct tap still counts as a
-        // victory; it sets victory before ShowMenu reads it.
+        // A win is checked after the failure checks, so a level that has failed can't be won;
+        // it sets victory before ShowMenu reads it.
         if (activeProps == 0 && !EndLevel)
         {
             Victory();
