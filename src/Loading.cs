@@ -38,9 +38,9 @@ public class Loading : MonoBehaviour
         frasi.Add("playing videogames naked");
         // Random.Range with int bounds excludes the max, so the index always stays inside the
         // list.
-        int phrase = Random.Range(0, frasi.Count);
-        Debug.Log(phrase);
-        frase = frasi[phrase];
+        int index = Random.Range(0, frasi.Count);
+        Debug.Log(index);
+        frase = frasi[index];
         phraseText.text = frase;
     }
 
